@@ -1,0 +1,10 @@
+public enum Extra_Gears{
+	NO_GEAR,
+	SCOOTER,
+	SPACESHIP,
+	
+	/// <summary>
+	/// Count sentinel; keep it last.
+	/// </summary>
+	ALL
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum Extra_Hands
+{
+	HAND,
+	GLOVES,
+	
+	/// <summary>
+	/// Count sentinel; keep it last.
+	/// </summary>
+	ALL
+}
