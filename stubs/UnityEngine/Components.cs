@@ -30,9 +30,8 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class Animator : Behaviour

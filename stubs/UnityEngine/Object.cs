@@ -74,8 +74,6 @@ namespace UnityEngine
         [NonSerialized] internal bool dontDestroy;
         [NonSerialized] private Transform mTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -217,7 +215,7 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     public class Transform : Component, IEnumerable
     {

@@ -148,6 +148,7 @@ public class RunTests
             Assert.Equal(2, Play.Find<Player_health>().GetHealth());
             Assert.False(Play.Find<InGameGUI>().secondChancePanel.activeSelf);
             Assert.Equal(1f, Play.Named("StageLabel").GetComponent<UILabel>().alpha);
+            host.Do("wait 1.6");
             Assert.NotEmpty(Object.FindObjectsOfType<Enemy>());
         }
         else
