@@ -126,36 +126,48 @@ public class RunTests
         Assert.Equal(1, Play.Find<Player>().SecondChanceItems);
     }
 
-    [Fact]
-    public void A_swipe_spins_the_wheel_and_pays_the_prize_under_the_pointer()
+    // A dead player with one second chance and one coin of the run, in front of the wheel.
+    static SecondChanceWheel Wheel(Host host)
     {
-        Host host = Play.Quiet();
         Play.Send(Play.Generator.specialItems[1]);
         Play.Send(Play.Generator.letters[0]);
         host.Do("wait 0.1");
         Play.Find<Player_health>().ApplyDamage(2);
-        host.Do("wait 2.1", "swipe 200 0");
-        SecondChanceWheel wheel = Play.Find<SecondChanceWheel>();
+        host.Do("wait 2.1");
+        return Play.Find<SecondChanceWheel>();
+    }
+
+    static Prizes Spin(Host host, SecondChanceWheel wheel)
+    {
+        host.Do("swipe 200 0", "wait 1");
         Assert.Equal("x0", Play.Label("SecondChances"));
-        host.Do("wait 1");
         while ((bool)Play.Get(wheel, "isSpinning"))
             host.Do("wait 0.1");
-        Prizes prize = wheel.prizes[(int)Math.Round(((Vector3)Play.Get(wheel, "goalWheelPos")).z / 72)];
+        return wheel.prizes[(int)Math.Round(((Vector3)Play.Get(wheel, "goalWheelPos")).z / 72)];
+    }
+
+    [Fact]
+    public void A_swipe_spins_the_wheel_and_pays_the_prize_under_the_pointer()
+    {
+        Host host = Play.Quiet();
+        Prizes prize = Spin(host, Wheel(host));
         int[] coins = { 0, 101, 501, 4, 2, 1 };
         Assert.Equal(coins[(int)prize], WCRUtils.GetCoins());
-        if (prize == Prizes.EXTRA_LIFE)
-        {
-            Assert.Equal(2, Play.Find<Player_health>().GetHealth());
-            Assert.False(Play.Find<InGameGUI>().secondChancePanel.activeSelf);
-            Assert.Equal(1f, Play.Named("StageLabel").GetComponent<UILabel>().alpha);
-            host.Do("wait 1.6");
-            Assert.NotEmpty(Object.FindObjectsOfType<Enemy>());
-        }
-        else
+        if (prize != Prizes.EXTRA_LIFE)
         {
             host.Do("click Continue");
             Assert.Equal("MainMenu", Engine.sceneName);
         }
+        host = Play.Quiet();
+        SecondChanceWheel wheel = Wheel(host);
+        wheel.prizes = Enumerable.Repeat(Prizes.EXTRA_LIFE, 5).ToArray();
+        Spin(host, wheel);
+        Assert.Equal(2, Play.Find<Player_health>().GetHealth());
+        Assert.IsType<PlayerState_walk>(Play.Get(Play.Find<Player>(), "state"));
+        Assert.False(Play.Find<InGameGUI>().secondChancePanel.activeSelf);
+        Assert.Equal(1f, Play.Named("StageLabel").GetComponent<UILabel>().alpha);
+        host.Do("wait 1.6");
+        Assert.NotEmpty(Object.FindObjectsOfType<Enemy>());
     }
 
     [Fact]
