@@ -85,9 +85,13 @@ public class Host
         return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
+    // After a scene load one more frame runs, so that what the user sees next has started.
     static void Frame()
     {
+        string scene = Engine.sceneName;
         Engine.Step(FRAME_TIME);
+        if (Engine.sceneName != scene)
+            Engine.Step(FRAME_TIME);
     }
 
     static void Wait(float seconds)

@@ -315,7 +315,7 @@ public static class Scenes
         toggle.group = group;
         if (first == null)
             first = toggle;
-        Label("Cost", go.transform, (index * 100).ToString());
+        Label(name + " cost", go.transform, (index * 100).ToString());
         return go.AddComponent<T>();
     }
 
