@@ -46,11 +46,11 @@ public class Host
                 Engine.touchHeld = false;
                 break;
             case "swipe":
-                string[] d = arg.Split(' ');
+                string[] d = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 Vector3 centre = new Vector3(Screen.width / 2, Screen.height / 2, 0);
                 Engine.SetMouse(true, centre);
                 Frame();
-                Engine.SetMouse(false, centre + new Vector3(Number(d[0]), Number(d[d.Length - 1]), 0));
+                Engine.SetMouse(false, centre + new Vector3(Number(d[0]), Number(d[1]), 0));
                 Frame();
                 break;
             case "key":
