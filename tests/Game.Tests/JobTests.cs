@@ -52,9 +52,9 @@ public class JobTests
     {
         Play.Start().Do("click Quit");
         Assert.True(Engine.quitRequested);
-        Play.Menu().Do("key escape", "wait 0.6");
+        Host host = Play.Menu().Do("key escape", "wait 0.6");
         Assert.Equal(Vector3.zero, Play.Named("QuitPanel").transform.localPosition);
-        new Host().Do("click Guest", "click Quit");
+        host.Do("click Quit");
         Assert.True(Engine.quitRequested);
     }
 
@@ -96,12 +96,12 @@ public class JobTests
     [Fact]
     public void Extras_shop_lets_only_affordable_items_open_the_buy_panel_and_chooses_bought_ones()
     {
-        Play.Menu("Player_coins=150", "GLOVES_extras=1").Do("click AWESOME_CAP", "click BEARD", "wait 0.6");
+        Host host = Play.Menu("Player_coins=150", "GLOVES_extras=1").Do("click AWESOME_CAP", "click BEARD", "wait 0.6");
         Assert.Contains("Nothing to click: AWESOME_CAP", Play.Output.ToString());
         Assert.Equal(Vector3.zero, Play.Named("BuyExtraPanel").transform.localPosition);
         Assert.Equal(Extra_Heads.NOTHING, Play.Find<PlayerData>().ExtraHeads);
         Assert.Equal(GameConstants.EXTRA_BOUGHT, Play.Named("GLOVES").GetComponentInChildren<UILabel>().text);
-        new Host().Do("click Guest", "click GLOVES");
+        host.Do("click GLOVES");
         Assert.Equal(Extra_Hands.GLOVES, Play.Find<PlayerData>().ExtraHands);
     }
 

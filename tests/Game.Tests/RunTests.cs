@@ -28,13 +28,13 @@ public class RunTests
         Assert.True(ball == null);
     }
 
-    static float Apex(Host host, string hold)
+    // The highest the player gets while a touch is held for hold seconds and for the rest of two seconds.
+    static float Apex(Host host, float hold)
     {
         float top = -10;
-        host.Do("tap " + hold);
         for (int i = 0; i < 100; i++)
         {
-            host.Do("wait 0.02");
+            host.Do(i * 0.02f < hold ? "tap 0.02" : "wait 0.02");
             top = Math.Max(top, Play.Find<Player>().transform.position.y);
         }
         return top;
@@ -51,8 +51,8 @@ public class RunTests
         Assert.IsType<PlayerState_jump>(Play.Get(player, "state"));
         host.Do("wait 2");
         Assert.IsType<PlayerState_walk>(Play.Get(player, "state"));
-        Assert.True(Apex(host, "0.05") + 1 < Apex(host, "0.3"));
-        Assert.Equal(player.maxY, Apex(host, "3"), 3);
+        Assert.True(Apex(host, 0.05f) + 1 < Apex(host, 0.3f));
+        Assert.Equal(player.maxY, Apex(host, 3), 3);
     }
 
     [Fact]
