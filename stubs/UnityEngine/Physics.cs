@@ -18,12 +18,12 @@ namespace UnityEngine
         public void AddTorque(float t) { torque += t; }
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
 
-        internal virtual Vector2 Min { get { return transform.position; } }
-        internal virtual Vector2 Max { get { return transform.position; } }
+        internal abstract Vector2 Min { get; }
+        internal abstract Vector2 Max { get; }
 
         internal bool Overlaps(Collider2D other)
         {
