@@ -221,8 +221,9 @@ public static class Scenes
         gui.redCardLive = Sprite("RedCard", null, "red_card");
         gui.redCardLive.enabled = false;
         gui.pausePanel = Panel("PausePanel");
-        Button("Pause", null, gui.OnPauseClicked);
-        Button("Resume", gui.pausePanel.transform, gui.OnResumeClicked);
+        // Pause and Resume also slide the pause panel in and out.
+        EventDelegate.Add(Button("Pause", null, gui.OnPauseClicked).GetComponent<UIButton>().onClick, gui.pausePanel.PlayForward);
+        EventDelegate.Add(Button("Resume", gui.pausePanel.transform, gui.OnResumeClicked).GetComponent<UIButton>().onClick, gui.pausePanel.PlayReverse);
         Button("Quit", gui.pausePanel.transform, gui.OnQuitClicked);
 
         GameObject panel = Make("SecondChancePanel", null, 0, 0);

@@ -112,17 +112,23 @@ public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1f;
     private float factor;
+    private float direction = 1f;
     private bool playing;
 
-    public void PlayForward() { playing = true; }
+    public void PlayForward() { Play(1f); }
+
+    // Runs from where the tween stands back to from.
+    public void PlayReverse() { Play(-1f); }
+
+    void Play(float direction) { this.direction = direction; playing = true; }
 
     void Update()
     {
         if (!playing)
             return;
-        factor = Mathf.Clamp(factor + Time.unscaledDeltaTime / duration, 0, 1);
+        factor = Mathf.Clamp(factor + direction * Time.unscaledDeltaTime / duration, 0, 1);
         Sample(factor);
-        playing = factor < 1;
+        playing = direction > 0 ? factor < 1 : factor > 0;
     }
 
     protected abstract void Sample(float f);

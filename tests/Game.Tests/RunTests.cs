@@ -173,13 +173,16 @@ public class RunTests
     [Fact]
     public void Pause_freezes_time_and_slides_the_panel_in_resume_and_quit_to_the_menu()
     {
-        Host host = Play.Quiet().Do("key escape", "wait 0.6");
+        Host host = Play.Quiet().Do("click Pause", "wait 0.6");
+        Transform panel = Play.Named("PausePanel").transform;
         Assert.Equal(0f, Time.timeScale);
-        Assert.Equal(Vector3.zero, Play.Named("PausePanel").transform.localPosition);
-        host.Do("click Resume");
+        Assert.Equal(Vector3.zero, panel.localPosition);
+        host.Do("click Resume", "wait 0.6");
         Assert.Equal(1f, Time.timeScale);
-        host.Do("click Pause");
+        Assert.Equal(new Vector3(0, -1000f, 0), panel.localPosition);
+        host.Do("key escape", "wait 0.6");
         Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(Vector3.zero, panel.localPosition);
         host.Do("click Quit");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("MainMenu", Engine.sceneName);
