@@ -46,6 +46,12 @@ public class CameraShake : MonoBehaviour
                 originRotation.z + Random.Range(-shake_intensity, shake_intensity) * .2f,
                 originRotation.w + Random.Range(-shake_intensity, shake_intensity) * .2f);
             shake_intensity -= shake_decay;
+            // The last frame of the shake puts the camera back where it was.
+            if(shake_intensity <= 0)
+            {
+                transform.position = originPosition;
+                transform.rotation = originRotation;
+            }
         }
     }
 }

@@ -20,9 +20,9 @@ public class SecondChanceWheel : MonoBehaviour {
 	public static event OnSecondChanceGiven SecondChanceGiven;
 	// Use this for initialization
 	void Start () {
-		continueButton.enabled = secondChanceItems == 0;
 		player = FindObjectOfType<Player>();
 		secondChanceItems = player.SecondChanceItems;
+		continueButton.enabled = secondChanceItems == 0;
 		SetSecondChance ();
 		//If no second chances left, go back..
 		if(secondChanceItems == 0)

@@ -150,7 +150,11 @@ public class RunTests
     public void A_swipe_spins_the_wheel_and_pays_the_prize_under_the_pointer()
     {
         Host host = Play.Quiet();
-        Prizes prize = Spin(host, Wheel(host));
+        SecondChanceWheel wheel = Wheel(host);
+        // Continue waits while a second chance is left to spin.
+        host.Do("click Continue");
+        Assert.Equal("demo", Engine.sceneName);
+        Prizes prize = Spin(host, wheel);
         int[] coins = { 0, 101, 501, 4, 2, 1 };
         Assert.Equal(coins[(int)prize], WCRUtils.GetCoins());
         if (prize != Prizes.EXTRA_LIFE)
@@ -159,7 +163,7 @@ public class RunTests
             Assert.Equal("MainMenu", Engine.sceneName);
         }
         host = Play.Quiet();
-        SecondChanceWheel wheel = Wheel(host);
+        wheel = Wheel(host);
         wheel.prizes = Enumerable.Repeat(Prizes.EXTRA_LIFE, 5).ToArray();
         Spin(host, wheel);
         Assert.Equal(2, Play.Find<Player_health>().GetHealth());
