@@ -81,7 +81,7 @@ public class SecondChanceWheel : MonoBehaviour {
 		// Shifts by half a slot so each slot is centred on its angle; with 6 prizes, 80 degrees
 		// gives 2.83, ceiling 3, prize 2.
 		float scaleAngle = (Mathf.Abs(transform.localEulerAngles.z) + anglePerPrize/2)/anglePerPrize;
-		int prize = (int) (Mathf.CeilToInt (scaleAngle) - 1) % prizes.Length;
+		int prize = (Mathf.CeilToInt (scaleAngle) - 1) % prizes.Length;
 		goalWheelPos = new Vector3(0,0,prize*anglePerPrize);
 		return prize;
 	}

@@ -33,7 +33,7 @@ public class Trophy : MoveableObject
         collider2D.enabled = false;
         anim.SetBool("Destroy", true);
 
-        GameManager gm = FindObjectOfType<GameManager>() as GameManager;
+        GameManager gm = FindObjectOfType<GameManager>();
 
 
         float currentSpeed = gm.GameSpeed;
