@@ -124,7 +124,7 @@ public class GameManager : MonoBehaviour
     {
         do
         {
-            currentCountry = (Country)Random.Range(0, 32);
+            currentCountry = (Country)Random.Range(0, (int)Country.ALL);
         }
         while(countriesPlayed.Contains(currentCountry));
 

@@ -121,7 +121,7 @@ public class LevelGenerator : MonoBehaviour
 			
 			// Each letter is placed 10 units further right than the previous character of the
 			// name.
-			Instantiate (letters[b2a[i]-97], transform.position + Vector3.right * i * 10, Quaternion.identity);
+			Instantiate (letters[index], transform.position + Vector3.right * i * 10, Quaternion.identity);
 		}
 	}
 	

@@ -77,7 +77,7 @@ public class MenuGUI : MonoBehaviour
         // Expects at least 32 ';'-separated totals in Country order: entry i belongs to
         // (Country)i. Entries that fail to parse count as 0.
         List<Tuple<Country, int>> runsList = new List<Tuple<Country, int>>();
-        for (int i = 0; i < 32; i++)
+        for (int i = 0; i < (int)Country.ALL; i++)
         {
             int textAsInt = 0;
             int.TryParse(countryRuns[i], out textAsInt);
@@ -104,7 +104,7 @@ public class MenuGUI : MonoBehaviour
 
     private void PopulateCountrySelectionList()
     {
-        for (int i = 0; i < 32; i++)
+        for (int i = 0; i < (int)Country.ALL; i++)
         {
             ChooseCountryController countryController = NGUITools.AddChild(chooseCountryGrid.gameObject, chooseTeamPrefab).GetComponent<ChooseCountryController>();
             countryController.InitCountryController((Country)i);

@@ -35,7 +35,7 @@ public class PlayerExtrasManager : MonoBehaviour
         {
             // The range 0 to 32 means the jerseys array needs at least 32 entries, one per Country
             // value it can pick.
-            SetJersey((Country)Random.Range(0, 32));
+            SetJersey((Country)Random.Range(0, (int)Country.ALL));
 
             SetExtra(Extra_Captain.NO_CAPTAIN, 0);
             SetExtra(Extra_Heads.NOTHING, 0);
