@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ExtraHandsItem : MonoBehaviour
 {
-    public delegate void onExtraHandChanged(Extra_Hands head);
+    public delegate void onExtraHandChanged(Extra_Hands hand);
     public static event onExtraHandChanged ExtraHandChanged;
     public Extra_Hands hand;
     public int cost;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ExtraShoesItem : MonoBehaviour
 {
-    public delegate void onExtraShoesChanged(Extra_Shoes shpe);
+    public delegate void onExtraShoesChanged(Extra_Shoes shoe);
     public static event onExtraShoesChanged ExtraShoesChanged;
     public Extra_Shoes shoe;
     public int cost;

@@ -110,12 +110,12 @@ public class LevelGenerator : MonoBehaviour
 	
 	void GenerateCoinsFromCountry (Country country)
 	{
-		byte[] b2a = System.Text.Encoding.ASCII.GetBytes(country.ToString ().ToLower ());
+		byte[] nameBytes = System.Text.Encoding.ASCII.GetBytes(country.ToString ().ToLower ());
 
-		for (int i = 0; i < b2a.Length; i++) {
+		for (int i = 0; i < nameBytes.Length; i++) {
 			// Maps lowercase ASCII 'a'..'z' to 0..25; underscores and letters beyond the array are
 			// skipped, but their slot still advances the x spacing.
-			int index = b2a[i]-97;
+			int index = nameBytes[i]-97;
 			if(index >= letters.Length || index < 0)
 				continue;
 			

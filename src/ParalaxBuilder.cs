@@ -22,13 +22,13 @@ public class ParalaxBuilder : MonoBehaviour {
 		// off screen.
 		float leftSide = Camera.main.ScreenToWorldPoint(new Vector3(AspectUtility.xOffset,0,0)).x - baseSprite.bounds.extents.x;
 		int howMany = 0;
-		float width = leftSide;
+		float rightSide = leftSide;
 		do{
 			howMany++;
-			// Each step is one sprite width plus the gap fraction of it; width ends as the x where
+			// Each step is one sprite width plus the gap fraction of it; rightSide ends as the x where
 			// tiles wrap back to.
-			width += baseSprite.bounds.size.x + baseSprite.bounds.size.x * gap;
-		}while(width < Mathf.Abs(leftSide));
+			rightSide += baseSprite.bounds.size.x + baseSprite.bounds.size.x * gap;
+		}while(rightSide < Mathf.Abs(leftSide));
 		
 		
 		// Inclusive bound creates one tile more than counted, so the strip stays covered while a
@@ -45,7 +45,7 @@ public class ParalaxBuilder : MonoBehaviour {
 			
 			
 			ParalaxObject p = child.AddComponent<ParalaxObject>();
-			p.SetParalaxParameters(width,leftSide, speed);
+			p.SetParalaxParameters(rightSide,leftSide, speed);
 			
 			paralaxChildren.Add(p);
 		}

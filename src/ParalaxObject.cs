@@ -27,11 +27,11 @@ public class ParalaxObject : MoveableObject
 			transform.localPosition = new Vector3(startX,transform.localPosition.y,transform.localPosition.z);
 	}
 	
-	public void SetParalaxParameters(float s, float m, float vel)
+	public void SetParalaxParameters(float startX, float minX, float speed)
 	{
-		this.startX = s;
-		this.minX = m;
-		this.speed = vel;
+		this.startX = startX;
+		this.minX = minX;
+		this.speed = speed;
 		SetNormalSpeed();
 		isSet = true;
 	}
